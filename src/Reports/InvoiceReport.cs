@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using System.Drawing;
-using KDC.Report.PrintService.Bread;
-using KDC.DomainModel.Bread;
-using KDC.Persistence.Bread;
+using TELBELIA.Report.PrintService.Bread;
+using TELBELIA.DomainModel.Bread;
+using TELBELIA.Persistence.Bread;
 using utils;
 
 namespace Reports

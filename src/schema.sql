@@ -1,0 +1,10 @@
+-- The bakery's database. Dates are stored as text, YYYY-MM-DD; an order's pickup time as HH:MM.
+CREATE TABLE Clients (Id INTEGER PRIMARY KEY, Name TEXT NOT NULL, Address TEXT);
+CREATE TABLE BreadTypes (Id INTEGER PRIMARY KEY, Name TEXT NOT NULL, Leavings INTEGER NOT NULL DEFAULT 0);
+CREATE TABLE BreadTypePrices (Id INTEGER PRIMARY KEY, BreadTypeId INTEGER NOT NULL REFERENCES BreadTypes, Date TEXT NOT NULL, Price REAL NOT NULL);
+CREATE TABLE Baked (Id INTEGER PRIMARY KEY, Date TEXT NOT NULL, Type INTEGER NOT NULL REFERENCES BreadTypes, Qty INTEGER NOT NULL);
+CREATE TABLE Orders (Id INTEGER PRIMARY KEY, Date TEXT NOT NULL, Time TEXT, ClientId INTEGER NOT NULL REFERENCES Clients,
+	Type INTEGER NOT NULL REFERENCES BreadTypes, Qty INTEGER NOT NULL, Price REAL NOT NULL,
+	Taken INTEGER NOT NULL DEFAULT 0, Returned INTEGER NOT NULL DEFAULT 0, Paid REAL NOT NULL DEFAULT 0);
+-- Client 10 is the kitchen: the item report shows its orders as kitchen rows.
+INSERT INTO Clients (Id, Name) VALUES (10, 'Kitchen');
