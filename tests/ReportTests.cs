@@ -146,6 +146,19 @@ namespace Bread.Tests
 		}
 
 		[Fact]
+		public void ItemReport_KeepsATypesPriceRowsOnOnePage_OrSpansThemAgainOnTheNext()
+		{
+			Database("INSERT INTO BreadTypePrices (BreadTypeId, Date, Price) VALUES (1, '2026-12-01', 2), (2, '2026-12-01', 3.5);" +
+				"WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 42) " +
+				"INSERT INTO Orders (Date, ClientId, Type, Qty, Price) SELECT '2026-12-13', 1, CASE WHEN i <= 19 THEN 1 ELSE 2 END, 1, i FROM n;");
+			var report = new ItemReport(Day);
+			Print(report);
+			var heads = report.Pages.Select(page => (Table)page.Table.Rows[1][0]).Select(table => table.GetItem(0, 1));
+			Assert.Equal(new[] { "Tandoor", "Rye", "Rye" }, heads.Select(cell => (cell as Text)?.Value));
+			Assert.Equal(new[] { 19, 20, 3 }, heads.Select(cell => cell.RowSpan));
+		}
+
+		[Fact]
 		public void Print_ItemReportInLandscape_TwiceWithTheSameNumbers()
 		{
 			Database(KitchenAndSelling);

@@ -187,13 +187,26 @@ namespace Reports
 
 				LeftMoney=lines.Sum( x => x.LeftMoney ),
 			};
-			// Splits the rows into pages of 20. A type whose price rows fall on both sides of a
-			// page break keeps a RowSpan taller than the rows left on that page.
+			// Splits the rows into pages of up to 20. A type whose price rows would run on to the
+			// next page starts that page, unless it alone fills this one: then its span ends here
+			// and its remaining rows start a span there.
 			var LINE_COUNT=20;
 			var data=new List<Line[]>();
 			while( lines.Any() )
 			{
-				var rows=lines.Take( LINE_COUNT ).ToArray();
+				var count=Math.Min( LINE_COUNT, lines.Count );
+				var head=lines.FindLastIndex( count-1, x => x.RowSpan.HasValue );
+				if( count<lines.Count && !lines[ count ].RowSpan.HasValue )
+				{
+					if( head>0 )
+						count=head;
+					else
+					{
+						lines[ count ].RowSpan=lines[ 0 ].RowSpan-count;
+						lines[ 0 ].RowSpan=count;
+					}
+				}
+				var rows=lines.Take( count ).ToArray();
 				data.Add( rows );
 				lines.RemoveRange( 0, rows.Length );
 			}
