@@ -195,9 +195,9 @@ namespace Reports
 			while( lines.Any() )
 			{
 				var count=Math.Min( LINE_COUNT, lines.Count );
-				var head=lines.FindLastIndex( count-1, x => x.RowSpan.HasValue );
 				if( count<lines.Count && !lines[ count ].RowSpan.HasValue )
 				{
+					var head=lines.FindLastIndex( count-1, x => x.RowSpan.HasValue );
 					if( head>0 )
 						count=head;
 					else
