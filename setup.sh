@@ -8,8 +8,9 @@ if [ -n "$missing" ]; then
 	apt-get update -q
 	DEBIAN_FRONTEND=noninteractive apt-get install -y -q $missing
 fi
-pgrep -x cupsd >/dev/null || cupsd
-until lpstat -r | grep -q "scheduler is running"; do sleep 1; done
+# A cupsd that was killed may linger as a zombie, so the scheduler's answer tells whether one runs.
+lpstat -r | grep -q "scheduler is running" || cupsd
+timeout 60 sh -c 'until lpstat -r | grep -q "scheduler is running"; do sleep 1; done'
 # The PDF printer's queue takes PostScript as Mono writes it, landscape pages already turned: its
 # usual filter, pstops, would turn them once more.
 ppd=$(mktemp)
