@@ -99,7 +99,7 @@ namespace Reports
 			}
 
 			var x0=orders_.Where( o => o.ClientId!=10u )
-				.GroupBy( x => new k<uint, float>( x.Type, x.Price ) );
+				.GroupBy( x => new { x.Type, x.Price } );
 
 			var x1=orders_.Where( o => o.ClientId!=10u )
 				.GroupBy( x => x.Type )
