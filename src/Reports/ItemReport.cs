@@ -98,16 +98,16 @@ namespace Reports
 				bakedByTypeLeft[ o.Key ]=baked>row.Baked ? baked-row.Baked : 0;
 			}
 
-			var x0=orders_.Where( o => o.ClientId!=10u )
+			var salesByTypeAndPrice=orders_.Where( o => o.ClientId!=10u )
 				.GroupBy( x => new { x.Type, x.Price } );
 
-			var x1=orders_.Where( o => o.ClientId!=10u )
+			var soldByType=orders_.Where( o => o.ClientId!=10u )
 				.GroupBy( x => x.Type )
 				.ToDictionary( x => x.Key, x => x.Sum( b => b.Qty ) );
 
 			var types=new HashSet<uint>();
 
-			foreach( var o in x0.OrderBy( x => x.Key.Type ) )
+			foreach( var o in salesByTypeAndPrice.OrderBy( x => x.Key.Type ) )
 			{
 				if( !priceByType_.ContainsKey( o.Key.Type ) )
 					throw new Exception( String.Format( "Please, input price for {0} on {1}", BreadTypeFacade.Instance.GetById( o.Key.Type ).Name, dt.ToShortDateString() ) );
@@ -119,7 +119,7 @@ namespace Reports
 					// Only the first row of each type gets a RowSpan, equal to the number of
 					// distinct selling prices for that type. Later rows leave it null, and Create
 					// renders them as partial rows.
-					row.RowSpan=x0.Count( x => x.Key.Type==o.Key.Type );
+					row.RowSpan=salesByTypeAndPrice.Count( x => x.Key.Type==o.Key.Type );
 					types.Add( o.Key.Type );
 				}
 
@@ -138,11 +138,11 @@ namespace Reports
 				row.LeftMoney=0;
 				// Leftovers are counted only on the first row of a type, and only when the type is
 				// flagged Leavings. With several prices, all non-kitchen sales of the type are
-				// subtracted at once through x1.
+				// subtracted at once through soldByType.
 				if( row.RowSpan.HasValue & BreadTypeFacade.Instance.GetById( o.Key.Type ).Leavings )
 				{
 					if( row.RowSpan.Value>1 )
-						row.Left=baked-(int)( x1[ o.Key.Type ] );
+						row.Left=baked-(int)( soldByType[ o.Key.Type ] );
 					else
 						row.Left=( row.Baked-( row.Sold.HasValue ? row.Sold : 0 ) );
 
