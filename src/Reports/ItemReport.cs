@@ -59,11 +59,6 @@ namespace Reports
 		{
 			var lines=new List<Line>();
 
-			// bakedByTypeLeft refers to the same dictionary as bakedByType_, so writing to it
-			// changes bakedByType_ too, and the second loop sees the quantity left after the
-			// kitchen rows.
-			var bakedByTypeLeft=bakedByType_;
-
 			// Orders with ClientId 10 become kitchen rows. There is one row per type, ordered by
 			// type id.
 			foreach( var o in orders_.Where( o => o.ClientId==10u )
@@ -95,7 +90,7 @@ namespace Reports
 				// Keeps only the baked quantity beyond what the kitchen took. For example, 50
 				// baked and 30 sent to the kitchen leaves 20 for the selling rows; 30 baked and 50
 				// sent leaves 0.
-				bakedByTypeLeft[ o.Key ]=baked>row.Baked ? baked-row.Baked : 0;
+				bakedByType_[ o.Key ]=baked>row.Baked ? baked-row.Baked : 0;
 			}
 
 			var salesByTypeAndPrice=orders_.Where( o => o.ClientId!=10u )
