@@ -10,7 +10,7 @@ namespace Reports
 {
 	public class ItemReport: Document
 	{
-		List<TELBELIA.DomainModel.Bread.Order> orders_;
+		List<Order> orders_;
 		Dictionary<uint, int> bakedByType_;
 		Dictionary<uint, float> priceByType_;
 
