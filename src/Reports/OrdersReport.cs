@@ -44,8 +44,6 @@ namespace Reports
             // Page count allows one row per bread type plus one separator row for the totals
             // block. Example: 25 orders and 4 types give 30 rows, which is two pages.
             var totalRecs = orders.Count + BreadTypeFacade.Instance.GetList().Count + 1;
-            var numOfPages = totalRecs / maxOrdersOnPage;
-            if (totalRecs % maxOrdersOnPage > 0) numOfPages++;
             var totalBread = new Dictionary<uint, uint>();
             var general = new Style();
             var header = general.Resize(2);

@@ -71,8 +71,6 @@ namespace Reports
         {
             const int maxOrdersOnPage = 20;
             var totalRecs = recs.Count;
-            var numOfPages = totalRecs / maxOrdersOnPage;
-            if (totalRecs % maxOrdersOnPage > 0) numOfPages++;
             var general = new Style();
             var header = general.Resize(2);
             var regular = general.Resize(1);
