@@ -33,7 +33,7 @@ namespace Reports
             // time.
             foreach (var key in ordByTime.Keys)
             {
-                orders.AddRange(ordByTime[key].ToArray());
+                orders.AddRange(ordByTime[key]);
             }
 
 
