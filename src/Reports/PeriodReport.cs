@@ -45,7 +45,7 @@ namespace Reports
             var baked = BakedFacade.Instance.Load(from_, to_);
 
             // Baked quantities summed per bread type. Types never baked show 0 in the totals.
-            var baked1 = baked.GroupBy(x => x.Type).ToDictionary(x => x.Key, x => x.Sum(b => b.Qty));
+            var bakedByType = baked.GroupBy(x => x.Type).ToDictionary(x => x.Key, x => x.Sum(b => b.Qty));
             // groupped is a deferred query, so enumerating it again reruns the grouping and the
             // name lookups.
             var groupByType = groupped.GroupBy(o => o.Type).Select(o => new
@@ -56,7 +56,7 @@ namespace Reports
                 Returned = o.Sum(x => x.Returned),
                 Paid = o.Sum(x => x.Paid),
                 Own = o.Sum(x => x.Own),
-                Baked = baked1.ContainsKey(o.Key)? baked1[o.Key]: 0
+                Baked = bakedByType.ContainsKey(o.Key)? bakedByType[o.Key]: 0
             }).ToList();
 
             foreach (var s in groupByType)
